@@ -16,7 +16,10 @@ namespace Ixlelin.Framework.Util
 			return o == null ? "" : o.Request.Form[sName] ?? o.Request.QueryString[sName] ?? "";
 		}
 
-		public static string DbName() { return ConfigurationManager.AppSettings["DbName"] ?? ""; }
+		private static string _DbName;
+
+		// the database setting of web.config (App.config in a test run), read once as the host reads it
+		public static string DbName() { return _DbName ?? (_DbName = ConfigurationManager.AppSettings["DbName"] ?? ""); }
 
 		public static string Base64Encoder(string sText) { return Convert.ToBase64String(Encoding.UTF8.GetBytes(sText)); }
 	}

@@ -56,6 +56,7 @@ namespace Ixlelin.UserPanel
 					    {
 						    _UID02109AV.ZZPanels["UID02109A","lookup"] = objWebLookup.Text;
 						    _UID02109AV.ZZPanels["UID02109A","column"] = objWebOption.Text;
+						    _XEventArgs.Data[objWebOption.Text] = objWebLookup.Text;
 					    } else {
 							    string xDefaultOptions = "";
 							    xDefaultOptions += ";ZNUSRDFM.UID_CODE";
@@ -65,6 +66,8 @@ namespace Ixlelin.UserPanel
 							    xDefaultOptions += ";ZNUSRDFM.USRDF_NAME01";
 						    _UID02109AV.ZZPanels["UID02109A","lookup"] = objWebLookup.Text;
 						    _UID02109AV.ZZPanels["UID02109A","column"] = "ZZLOOKUP_ANY_COLUMN";
+						    foreach(string xColumn in xDefaultOptions.Split(new char[]{';'}, StringSplitOptions.RemoveEmptyEntries))
+							    _XEventArgs.Data[xColumn] = objWebLookup.Text;
 					    }
 				    }
 			    else
