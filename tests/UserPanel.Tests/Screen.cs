@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using System.Web;
 using Ixlelin.Framework.Util;
 using Ixlelin.UserPanel;
+using Dot.StreamObject;
 using Mono.Data.Sqlite;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -45,6 +46,24 @@ namespace UserPanel.Tests
 			HttpContext.Current = context;
 			new UID02109AHandler().ProcessRequest(context);
 			return writer.ToString();
+		}
+
+		// a click on admin's page (DEMO) that shows the record of this code; events is "ZZEventArgs/ZZEventStatus"
+		public static string Click(string events, string code, string more = "")
+		{
+			return Post("ZZLiveBlock=DEMO&IsPostBack=1&ZZEventArgs=" + events.Split('/')[0] + "&ZZEventStatus=" + events.Split('/')[1] + Record + code + more);
+		}
+
+		public static string Shown(string html) { return Field(html, "Txt_ZNUSRDFM_USRDF_CODE"); }
+
+		// the screen's rules joined to a database context as the action joins them
+		public static UID02109AM Rules(StreamContext trans)
+		{
+			UID02109AM rules = new UID02109AM();
+			rules.Trans = trans;
+			rules.ZZLOGON_ID = "admin";
+			rules.Initialize();
+			return rules;
 		}
 
 		public static string Field(string html, string name)
