@@ -188,6 +188,7 @@ namespace Ixlelin.Framework.UI
 			oCaptions.LoadCaption();
 			ZZCOLUMN oCOLUMN = new ZZCOLUMN();
 			oCOLUMN.Trans = Trans;
+			List<bool> oKeyColumns = oQLite.AttributeMappings.Select(a => { oCOLUMN.getDefault(a.TableName, a.ColumnName); return oCOLUMN.PK_COLUMN_BIT; }).ToList();
 
 			w.Write("<table border=\"1\" id=\"" + Name + "\"><tr><th></th>");
 			foreach (AttributeMapping a in oQLite.AttributeMappings) w.Write("<th>" + Window.Encode(oCaptions.Caption(UID_CODE, "lbl_" + a.ColumnName)) + "</th>");
@@ -199,8 +200,7 @@ namespace Ixlelin.Framework.UI
 				{
 					AttributeMapping a = oQLite.AttributeMappings[i];
 					sCells += "<td>" + Window.Encode(Convert.ToString(oRows[i])) + "</td>";
-					oCOLUMN.getDefault(a.TableName, a.ColumnName);
-					if (oCOLUMN.PK_COLUMN_BIT) sPrimaryKey += (sPrimaryKey == "" ? "" : "|") + ZZGeneral.Base64Encoder(a.ColumnName + "=" + oRows[i]);
+					if (oKeyColumns[i]) sPrimaryKey += (sPrimaryKey == "" ? "" : "|") + ZZGeneral.Base64Encoder(a.ColumnName + "=" + oRows[i]);
 				}
 				w.Write("<tr><td>" + Window.Button("Pick", "PICKUP", "VIEW", sPrimaryKey, false) + "</td>" + sCells + "</tr>");
 			}
