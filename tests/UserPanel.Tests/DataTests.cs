@@ -26,6 +26,8 @@ namespace UserPanel.Tests
 			Screen.Reset("AB1:apple");
 			Screen.Click("UPDATE/VIEW", "AB1", "&ZZVIEW_STATUS_CODE=UPDATE&Txt_ZNUSRDFM_USRDF_DATA=pear&Txt_ZNUSRDFM_USRDF_NAME01=Pear");
 			Assert.Equal("pear|Pear|0|admin|" + Today, Screen.Sql("SELECT USRDF_DATA || '|' || USRDF_NAME01 || '|' || ACTIVE_BIT || '|' || ZCHG_USER || '|' || date(ZCHG_DATE) FROM ZNUSRDFM"));
+			Screen.Sql("CREATE TRIGGER KEEP BEFORE UPDATE ON ZNUSRDFM BEGIN SELECT RAISE(ABORT, 'kept'); END");
+			Assert.Contains("UID02109A SystemError", Screen.Click("UPDATE/VIEW", "AB1", "&ZZVIEW_STATUS_CODE=UPDATE&Txt_ZNUSRDFM_USRDF_DATA=plum"));
 		}
 
 		[Fact]

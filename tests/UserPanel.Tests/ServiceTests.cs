@@ -40,13 +40,16 @@ namespace UserPanel.Tests
 		[Fact]
 		public void SearchReturnsTheMatchingRowsWithTheirKeys()
 		{
-			Screen.Reset("AB1:apple", "AB2:apricot", "CD2:banana");
+			Screen.Reset(new[] { "AB1:apple", "AB2:apricot", "CD2:banana" }.Concat(Enumerable.Range(10, 12).Select(i => "EF" + i + ":fig")).ToArray());
 			StreamContext trans = new StreamContext(ZZGeneral.DbName());
 			XEventArgs args = new XEventArgs();
 			args.Top = 10;
 			args.Data["ColumnName1"] = "ZNUSRDFM.USRDF_CODE";
 			args.Data["Value1"] = "ab";
 			Wxf wxf = Screen.Rules(trans).Search(args, new UID02109AE()).Wxf;
+			args.Top = 20;
+			args.Data["Value1"] = "ef";
+			Assert.Equal(12, Screen.Rules(trans).Search(args, new UID02109AE()).Wxf.Rows.Count);
 			trans.Close();
 			Assert.Equal(new[] { "AB1", "AB2" }, wxf.Rows.Select(r => r["USRDF_CODE"]));
 			Spliter keys = new Spliter(wxf.Rows[1]["PK_DATA"]);

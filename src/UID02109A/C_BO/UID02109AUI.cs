@@ -256,6 +256,7 @@ namespace Ixlelin.UserPanel
 		    }
 		    catch(Exception e)
 		    {
+			    _UID02109AV.Exceptions.Add(new LogisticException("UID02109A", "SystemError", e.Message));
 			    ZZTrace.Error(ZFILE_NAME, e);
 
 			    try {

@@ -71,6 +71,7 @@ public class UID02109AM : BLogic
             objCondition.Equals("UID_CODE", _Entity.UID_CODE);
             _DataPermission.TABLE_NAME = "ZUPRGHDM";
             _DataPermission.AccessCondition(objCondition);
+            _DataPermission.TABLE_NAME = "ZNUSRDFM";
             objEntityContainer      = Trans.RetrieveEntitys(objRetrieveEntity);
            
             if(objEntityContainer.Count == 0)
@@ -144,7 +145,7 @@ public class UID02109AM : BLogic
         Int32       ii = 0;
         QueryRows   oDataSet = new QueryRows(Trans);
         oDataSet.CommandText = oQLite.SQLStatement;
-        oDataSet.Top = 10;
+        oDataSet.Top = oQStatement.Restrict;
         oDataSet.Open();
         Wxf oXF                                 = new Wxf();
         oXF.XDeclareStart();
