@@ -53,7 +53,7 @@ namespace Ixlelin.UserPanel
     private WebHideBox objDATA_VFS_UXDIR_CODE = new WebHideBox();		// Caption Of XDIR_CODE
     private WebCaption objZNUSRDFM_XUID_CODE = new WebCaption();		// Caption Of $XUID_CODE$  
 
-    private List<AComponent> _ZZCDFElect = new List<AComponent>();
+    private List<AComponent> _ZZCDFWidgets = new List<AComponent>();
 
     public List<Dot.StreamObject.LogisticException> Exceptions = new List<Dot.StreamObject.LogisticException>();
 
@@ -180,25 +180,25 @@ namespace Ixlelin.UserPanel
 
       _DocsPermission.Trans = Trans;
 
-      dbTab oD = new dbTab();      
-      oD.UID_CODE = UID_CODE;
-      oD.Trans = Trans;
-      oD.Create();
-      objWebPanels = oD.Panels;
+      dbTab oTab = new dbTab();      
+      oTab.UID_CODE = UID_CODE;
+      oTab.Trans = Trans;
+      oTab.Create();
+      objWebPanels = oTab.Panels;
       this.oWindow.AddPanels(objWebPanels);
 
       this.oWindow.Trans = Trans;
       this.oWindow.ZZLiveBlock = ZZLiveBlock;
       this.oWindow.LOGON_LANG = this.LOGON_LANG;
 
-      ZZSetting objXEden = new ZZSetting();
-      objXEden.Trans = Trans;
+      ZZSetting objSetting = new ZZSetting();
+      objSetting.Trans = Trans;
       _Captions.LoadCaption();
 
       objWebOption.Name = "Txt_Quick_Field";
       objWebOption.STATUS_CODE = "VIEW";
       objWebOption.VIEW_STATUS_CODE = "VIEW";
-      bool XLOOKUP_ANY_COLUMN = objXEden.getBoolean("ZZLOOKUP_ANY_COLUMN", "YES");
+      bool XLOOKUP_ANY_COLUMN = objSetting.getBoolean("ZZLOOKUP_ANY_COLUMN", "YES");
       if (XLOOKUP_ANY_COLUMN == true)
       {
         this.objWebOption.Add("ZZLOOKUP_ANY_COLUMN", this._Captions.Caption(UID_CODE, "lbl_ZZLOOKUP_ANY_COLUMN"));
@@ -340,19 +340,19 @@ namespace Ixlelin.UserPanel
       this.oXForm.AddObject(this.objZNUSRDFM_ACTIVE_BIT);
       
       objZZCDF.Process();
-      foreach (VContexts CC in objZZCDF.ZZCDFS)
+      foreach (VContexts oCDF in objZZCDF.ZZCDFS)
       {
         AComponent objWidget;
 
-        if (CC.getValue("CDF_TP_CODE") == "D")
+        if (oCDF.getValue("CDF_TP_CODE") == "D")
         {
           objWidget = new WebDateBox();          
         }
-        else if (CC.getValue("CDF_TP_CODE") == "L")
+        else if (oCDF.getValue("CDF_TP_CODE") == "L")
         {
           objWidget = new WebCheckBox();          
         }
-        else if (CC.getValue("CDF_TP_CODE") == "N")
+        else if (oCDF.getValue("CDF_TP_CODE") == "N")
         {
           objWidget = new WebFloatBox();          
         }
@@ -362,30 +362,30 @@ namespace Ixlelin.UserPanel
         }
 
 
-        objWidget.Name = "Txt_CDF_" + CC.getValue("CDF_CODE");
-        objWidget.Length = CC.getInteger("CDF_LENGTH");
+        objWidget.Name = "Txt_CDF_" + oCDF.getValue("CDF_CODE");
+        objWidget.Length = oCDF.getInteger("CDF_LENGTH");
         objWidget.Height = 1;
-        objWidget.Decimal_Point = CC.getInteger("DECIMAL_POINT");
-        objWidget.STATUS_CODE = CC.getValue("STATUS_CODE");
-        objWidget.Compulsory = !CC.getBoolean("COLUMN_NULLABLE");
+        objWidget.Decimal_Point = oCDF.getInteger("DECIMAL_POINT");
+        objWidget.STATUS_CODE = oCDF.getValue("STATUS_CODE");
+        objWidget.Compulsory = !oCDF.getBoolean("COLUMN_NULLABLE");
 
-        if (CC.getValue("LABEL_ID") != "")
+        if (oCDF.getValue("LABEL_ID") != "")
         {
-          objWidget.Caption = this._Captions.Caption(UID_CODE, CC.getValue("LABEL_ID"));
+          objWidget.Caption = this._Captions.Caption(UID_CODE, oCDF.getValue("LABEL_ID"));
         }
         else
         {
-          objWidget.Caption = CC.getValue("CDF_NAME01");
+          objWidget.Caption = oCDF.getValue("CDF_NAME01");
         }
 
         objWidget.COLSPAN = 1;
         objWidget.ROWSPAN = 1;
-        objWidget.Index = CC.getInteger("ORDINAL");
+        objWidget.Index = oCDF.getInteger("ORDINAL");
         objWidget.NEW_LINE = true;
         objWidget.NEW_CELL = true;
         objWidget.LINE_REVEAL = false;
         
-        _ZZCDFElect.Add(objWidget);
+        _ZZCDFWidgets.Add(objWidget);
         oXForm.AddObject(objWidget);
       }
       if (_DocsPermission.AccessRight(UID_CODE, ZZLOGON_ID, "SECURITY_CODE"))
