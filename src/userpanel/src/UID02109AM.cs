@@ -141,17 +141,14 @@ public class UID02109AM : BLogic
         oQLite.AddXWhereClause("", objEventArgs.Data["ColumnName2"], objEventArgs.Data["Value2"]);
         oQLite.AddXWhereClause("", objEventArgs.Data["ColumnName3"], objEventArgs.Data["Value3"]);
         oQLite.Make();
-        Int32       I = 0;
-        Int32       ii = 0;
+        Int32       iColumn = 0;
         QueryRows   oDataSet = new QueryRows(Trans);
         oDataSet.CommandText = oQLite.SQLStatement;
         oDataSet.Top = oQStatement.Restrict;
         oDataSet.Open();
         Wxf oXF                                 = new Wxf();
         oXF.XDeclareStart();
-        AttributeMapping oField;
-        foreach(AttributeMapping  oField_loopVariable in oQLite.AttributeMappings) {
-            oField = oField_loopVariable;
+        foreach(AttributeMapping oField in oQLite.AttributeMappings) {
             oXF.XDeclare(oField);
         }
         oXF.XDeclareFinal();
@@ -163,10 +160,9 @@ public class UID02109AM : BLogic
         {
             string sPrimaryKey = "";
             oXF.AddNew();
-            ii = 0;
-            foreach(AttributeMapping oField_loopVariable in oQLite.AttributeMappings) {
-                oField = oField_loopVariable;
-                Object oValue   = oDataSet[ii];
+            iColumn = 0;
+            foreach(AttributeMapping oField in oQLite.AttributeMappings) {
+                Object oValue   = oDataSet[iColumn];
                 oXF[oField.Name]= oValue;
                 oCOLUMN.getDefault(oField.TableName, oField.ColumnName);
                 if(oCOLUMN.PK_COLUMN_BIT) {
@@ -175,7 +171,7 @@ public class UID02109AM : BLogic
                      }
                      sPrimaryKey += ZZGeneral.Base64Encoder(oField.ColumnName + "=" + oValue);
                 }
-                ii += 1;
+                iColumn += 1;
             }
             oXF.PK_DATA = sPrimaryKey;
         }
@@ -191,7 +187,6 @@ public class UID02109AM : BLogic
             return _Entity;
         }
 
-        List<UID02109AE> entitys                = new List<UID02109AE>();
         CriteriaRetrieve objRetrieveEntity      = new CriteriaRetrieve(typeof(ZNUSRDFMEntity));
         objRetrieveEntity.Top                   = objEventArgs.Top;
         objCondition                            = objRetrieveEntity.NewCondition();
@@ -504,7 +499,7 @@ public class UID02109AM : BLogic
         return _Entity;
     }
 
-    public UID02109AE UserDefine(XEventArgs cMethod, UID02109AE _Entity)
+    public UID02109AE UserDefine(XEventArgs objEventArgs, UID02109AE _Entity)
     {
         return _Entity;
     }
