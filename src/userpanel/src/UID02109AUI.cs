@@ -275,8 +275,6 @@ namespace Ixlelin.UserPanel
 	    {
 		    _UID02109AV.OnInit(objHttpContext);
 		    
-		    base.DbName    = _UID02109AV.DbName;
-
 		    base.DbName  = _UID02109AV.DbName;
 		    base.ZZEventArgs    = _UID02109AV.ZZEventArgs;
 		    base.ZZVIEW_STATUS_CODE   = _UID02109AV.ZZVIEW_STATUS_CODE;
